@@ -1,0 +1,21 @@
+namespace Com.Google.Android.Gms.Games.Stats
+{
+    public interface PlayerStats
+    {
+        float getAverageSessionLength();
+
+        float getChurnProbability();
+
+        int getDaysSinceLastPlayed();
+
+        int getNumberOfPurchases();
+
+        int getNumberOfSessions();
+
+        float getSessionPercentile();
+
+        float getSpendPercentile();
+
+        float getSpendProbability();
+    }
+}

@@ -1,0 +1,14 @@
+namespace GoogleMobileAds.Api
+{
+    // Represents the different positions where a BannerView can be placed on the
+    // screen.
+    public enum AdPosition
+    {
+        Top = 0,
+        Bottom = 1,
+        TopLeft = 2,
+        TopRight = 3,
+        BottomLeft = 4,
+        BottomRight = 5
+    }
+}

@@ -1,0 +1,8 @@
+namespace GoogleMobileAds.Api
+{
+    // Represents the type of Native Ads.
+    public enum NativeAdType
+    {
+        CustomTemplate
+    }
+}

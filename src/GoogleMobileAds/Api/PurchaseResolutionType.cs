@@ -1,0 +1,4 @@
+namespace GoogleMobileAds.Api
+{
+    public enum PurchaseResolutionType { Failure = 0, Success = 1, Cancelled = 2, InvalidProduct = 3 }
+}
