@@ -173,7 +173,7 @@ public class iTween : MonoBehaviour
 			transform.localScale = t < 1f ? from + offset * (1f - t) : from;
 			break;
 		case Kind.RotateBy:
-			transform.localRotation = startRotation * Quaternion.Euler(to * e);
+			transform.localRotation = startRotation * Quaternion.Euler(to.x * e, to.y * e, to.z * e);
 			break;
 		case Kind.ScaleFrom:
 		case Kind.ScaleTo:

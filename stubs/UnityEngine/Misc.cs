@@ -144,7 +144,8 @@ namespace UnityEngine
 
 	public class CanvasGroup : Behaviour
 	{
-		public float alpha = 1f;
+		float opacity = 1f;
+		public float alpha { get { return opacity; } set { opacity = System.Math.Clamp(value, 0f, 1f); } }
 		public bool interactable = true;
 	}
 
