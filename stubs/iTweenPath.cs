@@ -11,7 +11,7 @@ public class iTweenPath : MonoBehaviour
 	/// <summary>A copy of the current nodes of the live, enabled path of that name, or null.</summary>
 	public static Vector3[] GetPath(string name)
 	{
-		foreach (GameObject go in Engine.Live)
+		foreach (GameObject go in Engine.Objects)
 		{
 			if (!go.activeInHierarchy) continue;
 			foreach (Component c in go.components)

@@ -11,7 +11,7 @@ namespace UnityEngine
         {
             get
             {
-                foreach (GameObject go in Engine.Live)
+                foreach (GameObject go in Engine.Objects)
                 {
                     if (go == null || !go.activeInHierarchy || go.tag != "MainCamera") continue;
                     foreach (Component c in go.components)

@@ -124,14 +124,14 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			foreach (GameObject go in Engine.Live)
+			foreach (GameObject go in Engine.Objects)
 				if (go.name == name && go.activeInHierarchy) return go;
 			return null;
 		}
 
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
-			foreach (GameObject go in Engine.Live)
+			foreach (GameObject go in Engine.Objects)
 				if (go.tag == tag && go.activeInHierarchy) return go;
 			return null;
 		}

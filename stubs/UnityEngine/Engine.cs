@@ -29,8 +29,6 @@ namespace UnityEngine
 
 		public static IEnumerable<GameObject> Objects { get { return live.ToArray(); } }
 
-		internal static IEnumerable<GameObject> Live { get { return live.ToArray(); } }
-
 		public static void RegisterScene(string name, Action build) { scenes[name] = build; }
 
 		public static void RegisterPrefab(string path, Func<GameObject> build) { prefabs[path] = build; }
@@ -414,7 +412,7 @@ namespace UnityEngine
 
 		public static void Quit()
 		{
-			foreach (GameObject go in Engine.Live)
+			foreach (GameObject go in Engine.Objects)
 				Engine.Message(go, "OnApplicationQuit", null);
 			Engine.Quit = true;
 		}

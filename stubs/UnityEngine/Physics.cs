@@ -106,7 +106,7 @@ namespace UnityEngine
         static List<Body> Gather(List<Rigidbody> rigidbodies)
         {
             var list = new List<Body>();
-            foreach (GameObject go in Engine.Live)
+            foreach (GameObject go in Engine.Objects)
             {
                 if (go == null || !go.activeInHierarchy) continue;
                 foreach (Component c in go.components)
