@@ -260,7 +260,6 @@ public static class Scenes
 		camera.orthographic = true;
 		camera.orthographicSize = 4f;
 
-		Obj("EventSystem");
 		Obj("TilesList", Obj("ObjManager", null, "ObjManager"));
 		Obj("PlayerCarrier").transform.position = new Vector3(0f, 0.4f, 0f);
 		Obj("GameBackground").AddComponent<GameBackground>();
@@ -280,9 +279,7 @@ public static class Scenes
 		Box(player, Vector3.zero, Vector3.one * 0.5f, false);
 		player.transform.position = new Vector3(0f, 0.75f, 0f);
 		player.AddComponent<Rigidbody>();
-		iTweenPath path = player.AddComponent<iTweenPath>();
-		path.pathName = "Path_Player";
-		path.nodes = new List<Vector3> { Vector3.zero, Vector3.zero, Vector3.zero };
+		player.AddComponent<iTweenPath>().pathName = "Path_Player";
 		player.AddComponent<Player>();
 		return player;
 	}

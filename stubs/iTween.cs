@@ -37,8 +37,8 @@ public class iTween : MonoBehaviour
 	public static void MoveTo(GameObject target, Hashtable args)
 	{
 		Running(target, Kind.MoveTo)?.Stop();
-		iTween tween = Launch(target, args, Kind.MoveTo, out Hashtable h);
-		tween.path = h["path"] as Vector3[];
+		iTween tween = Launch(target, args, Kind.MoveTo);
+		tween.path = args["path"] as Vector3[];
 		if (tween.path == null || tween.path.Length == 0)
 		{
 			Debug.LogError("iTween.MoveTo(" + target.name + "): no path points");
@@ -53,27 +53,27 @@ public class iTween : MonoBehaviour
 		iTween old = Running(target, Kind.ShakeScale);
 		Vector3 original = old != null ? old.from : target.transform.localScale;
 		old?.Stop();
-		iTween tween = Launch(target, args, Kind.ShakeScale, out Hashtable h);
+		iTween tween = Launch(target, args, Kind.ShakeScale);
 		tween.from = original;
-		tween.to = Vec(h, "amount", Vector3.zero);
+		tween.to = Vec(args, "amount", Vector3.zero);
 	}
 
 	/// <summary>Turns the local rotation by "x", "y", "z" whole turns (x 360 degrees). Without "time",
 	/// "speed" is read in degrees per second: time = turns * 360 / speed (Item: 360 turns at 12).</summary>
 	public static void RotateBy(GameObject target, Hashtable args)
 	{
-		iTween tween = Launch(target, args, Kind.RotateBy, out Hashtable h);
+		iTween tween = Launch(target, args, Kind.RotateBy);
 		tween.startRotation = target.transform.localRotation;
-		tween.to = new Vector3(Num(h, "x", 0f), Num(h, "y", 0f), Num(h, "z", 0f)) * 360f;
-		tween.duration = Num(h, "time", Speed(h, tween.to.magnitude));
+		tween.to = new Vector3(Num(args, "x", 0f), Num(args, "y", 0f), Num(args, "z", 0f)) * 360f;
+		tween.duration = Num(args, "time", Speed(args, tween.to.magnitude));
 	}
 
 	/// <summary>Sets localScale to "scale" and returns it to the current localScale over "time".</summary>
 	public static void ScaleFrom(GameObject target, Hashtable args)
 	{
-		iTween tween = Launch(target, args, Kind.ScaleFrom, out Hashtable h);
+		iTween tween = Launch(target, args, Kind.ScaleFrom);
 		tween.to = target.transform.localScale;
-		tween.from = Vec(h, "scale", tween.to);
+		tween.from = Vec(args, "scale", tween.to);
 		target.transform.localScale = tween.from;
 	}
 
@@ -81,29 +81,27 @@ public class iTween : MonoBehaviour
 	/// "oncomplete" to the target.</summary>
 	public static void ScaleTo(GameObject target, Hashtable args)
 	{
-		iTween tween = Launch(target, args, Kind.ScaleTo, out Hashtable h);
+		iTween tween = Launch(target, args, Kind.ScaleTo);
 		tween.from = target.transform.localScale;
-		tween.to = Vec(h, "scale", tween.from);
-		tween.duration = Num(h, "time", Speed(h, Vector3.Distance(tween.from, tween.to)));
-		tween.onComplete = h["oncomplete"] as string;
+		tween.to = Vec(args, "scale", tween.from);
+		tween.duration = Num(args, "time", Speed(args, Vector3.Distance(tween.from, tween.to)));
+		tween.onComplete = args["oncomplete"] as string;
 	}
 
 	/// <summary>Goes from "from" to "to" over "time", sending "onupdate" to "onupdatetarget" (else the
 	/// target) each frame with the value: rounded to the nearest int when both ends are ints.</summary>
 	public static void ValueTo(GameObject target, Hashtable args)
 	{
-		iTween tween = Launch(target, args, Kind.ValueTo, out Hashtable h);
-		tween.fromValue = Num(h, "from", 0f);
-		tween.toValue = Num(h, "to", 0f);
-		tween.intValue = h["from"] is int && h["to"] is int;
-		tween.onUpdate = h["onupdate"] as string;
-		tween.onUpdateTarget = h["onupdatetarget"] as GameObject;
+		iTween tween = Launch(target, args, Kind.ValueTo);
+		tween.fromValue = Num(args, "from", 0f);
+		tween.toValue = Num(args, "to", 0f);
+		tween.intValue = args["from"] is int && args["to"] is int;
+		tween.onUpdate = args["onupdate"] as string;
+		tween.onUpdateTarget = args["onupdatetarget"] as GameObject;
 	}
 
-	static iTween Launch(GameObject target, Hashtable args, Kind kind, out Hashtable h)
+	static iTween Launch(GameObject target, Hashtable h, Kind kind)
 	{
-		h = new Hashtable(System.StringComparer.OrdinalIgnoreCase);
-		foreach (DictionaryEntry e in args) h[e.Key.ToString()] = e.Value;
 		iTween tween = target.AddComponent<iTween>();
 		tween.kind = kind;
 		tween.duration = Num(h, "time", 0f);

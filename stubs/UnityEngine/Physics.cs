@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine's physics: axis-aligned boxes, gravity, contacts; not Unity's engine.
 using System.Collections.Generic;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -45,22 +44,8 @@ namespace UnityEngine
             public Vector3 min, max;
         }
 
-        readonly struct Pair
-        {
-            public readonly Collider a, b;
-            public Pair(Collider a, Collider b) { this.a = a; this.b = b; }
-        }
-
-        sealed class PairComparer : IEqualityComparer<Pair>
-        {
-            public bool Equals(Pair p, Pair q) =>
-                (ReferenceEquals(p.a, q.a) && ReferenceEquals(p.b, q.b)) ||
-                (ReferenceEquals(p.a, q.b) && ReferenceEquals(p.b, q.a));
-            public int GetHashCode(Pair p) => RuntimeHelpers.GetHashCode(p.a) ^ RuntimeHelpers.GetHashCode(p.b);
-        }
-
-        // Contacts in the order they started.
-        static readonly List<Pair> contacts = new List<Pair>();
+        // Contacts by collider pair, each pair in the order the colliders are found (creation order).
+        static List<(Collider a, Collider b)> contacts = new List<(Collider, Collider)>();
 
         internal static void Simulate(float dt)
         {
@@ -72,35 +57,17 @@ namespace UnityEngine
                 if (!rb.isKinematic && rb.useGravity) Step(rb, bodies, dt);
 
             // Contacts, from the boxes after the gravity step.
-            var current = new List<Pair>();
-            var currentSet = new HashSet<Pair>(new PairComparer());
+            var current = new List<(Collider a, Collider b)>();
             for (int i = 0; i < bodies.Count; i++)
                 for (int j = i + 1; j < bodies.Count; j++)
-                {
-                    Body p = bodies[i], q = bodies[j];
-                    if (!Meets(p, q) || !Touch(p, q)) continue;
-                    var pair = new Pair(p.collider, q.collider);
-                    current.Add(pair);
-                    currentSet.Add(pair);
-                }
-
-            var previousSet = new HashSet<Pair>(contacts, new PairComparer());
-            var ended = new List<Pair>();
-            foreach (Pair pair in contacts)
-                if (!currentSet.Contains(pair) && Live(pair.a) && Live(pair.b)) ended.Add(pair);
-            var started = new List<Pair>();
-            foreach (Pair pair in current)
-                if (!previousSet.Contains(pair)) started.Add(pair);
-
-            // Keep the old order for the contacts that go on, then the new ones.
-            var next = new List<Pair>();
-            foreach (Pair pair in contacts) if (currentSet.Contains(pair)) next.Add(pair);
-            next.AddRange(started);
-            contacts.Clear();
-            contacts.AddRange(next);
-
-            foreach (Pair pair in ended) Send(pair, false);
-            foreach (Pair pair in started) Send(pair, true);
+                    if (Meets(bodies[i], bodies[j]) && Touch(bodies[i], bodies[j]))
+                        current.Add((bodies[i].collider, bodies[j].collider));
+            var previous = contacts;
+            contacts = current;
+            foreach (var pair in previous)
+                if (!current.Contains(pair) && Live(pair.a) && Live(pair.b)) Send(pair, false);
+            foreach (var pair in current)
+                if (!previous.Contains(pair)) Send(pair, true);
         }
 
         static List<Body> Gather(List<Rigidbody> rigidbodies)
@@ -198,7 +165,7 @@ namespace UnityEngine
             foreach (Body b in bodies) Refresh(b);
         }
 
-        static void Send(Pair pair, bool enter)
+        static void Send((Collider a, Collider b) pair, bool enter)
         {
             bool trigger = pair.a.isTrigger || pair.b.isTrigger;
             string method = trigger ? (enter ? "OnTriggerEnter" : "OnTriggerExit")
