@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class AdButtonCooltime : MonoBehaviour {
 
-    float lastTime;             // 마지막으로 무료 가챠를 돌린 시간(unix로 받음)
+    int lastTime;             // 마지막으로 무료 가챠를 돌린 시간(unix로 받음)
     Text cooltimeText;          // 현재 쿨타임(text 형식)
     Button AdButton;            // 광고보고 가챠 버튼 AdButton
     Image AdButtonImage;        // AdButton의 Image 컴포넌트

@@ -206,8 +206,6 @@ public class MenuTests
 	public void Job18_Free_gems()
 	{
 		Play.StartGame();
-		// Past the 15 minutes by more than the 32 s that AdButtonCooltime's float seconds round to.
-		Play.Get<GlobalBGMManager>("GlobalBGMManager").lastTime -= 100;
 		Over();
 		Assert.Equal("Gem +50", Play.Text("Cooltime"));
 		Assert.True(Play.Get<Image>("AdCaution").enabled);
