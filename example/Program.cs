@@ -89,6 +89,7 @@ public static class Program
 			}
 			if (go.GetComponent<Button>() != null) buttons.Append(' ').Append(go.name);
 		}
+		if (GUI.lastLabel != null) line.Append(" GUI=").Append(GUI.lastLabel);
 		return line.Append(" |").Append(buttons).ToString();
 	}
 }

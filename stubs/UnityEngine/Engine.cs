@@ -99,6 +99,7 @@ namespace UnityEngine
 				if (!c.owner.Alive || !c.owner.gameObject.activeInHierarchy) coroutines.Remove(c);
 				else if (!Advance(c)) coroutines.Remove(c);
 			}
+			GUI.lastLabel = null;
 			Each("OnGUI");
 			foreach (var d in destroys.ToArray())
 			{

@@ -84,7 +84,7 @@ namespace UnityEngine
 
 	public static class GUI
 	{
-		/// <summary>The text of the last label drawn, for the host to show.</summary>
+		/// <summary>The text of the last label drawn this frame, for the host to show.</summary>
 		public static string lastLabel;
 
 		public static void Label(Rect position, string text, GUIStyle style) { lastLabel = text; }
