@@ -104,8 +104,8 @@ public static class Scenes
 	static void Splash()
 	{
 		Obj("Initializer").AddComponent<Initializer>();
-		Group(Obj("SplashImage"), 0f);
-		Group(Obj("Warning"), 0f);
+		Group(Obj("SplashImage"));
+		Group(Obj("Warning"));
 
 		GameObject bgm = Obj("GlobalBGMManager");
 		AudioSource music = bgm.AddComponent<AudioSource>();
@@ -144,7 +144,7 @@ public static class Scenes
 		GameObject setting = Obj("SettingBackground", ui);
 		setting.AddComponent<RectTransform>().sizeDelta = new Vector2(400f, 0f);
 		setting.AddComponent<SettingBackground>();
-		GameObject settingButtons = Group(Obj("SettingButtons", ui), 0f);
+		GameObject settingButtons = Group(Obj("SettingButtons", ui));
 		foreach (string name in new[] { "BGMButton", "SFXButton" })
 		{
 			buttons[name] = Btn(name, settingButtons);
@@ -152,7 +152,7 @@ public static class Scenes
 		}
 		Obj("TileCaution", ui).AddComponent<Image>();
 		Obj("CharacterCaution", ui).AddComponent<Image>();
-		GameObject info = Group(Obj("InfoUIs", ui), 0f);
+		GameObject info = Group(Obj("InfoUIs", ui));
 		buttons["InfoUIs"] = info.AddComponent<Button>();
 		info.SetActive(false);
 
@@ -203,7 +203,7 @@ public static class Scenes
 
 		Txt("CountDownText", Obj("CountDown"), "3");
 
-		GameObject popUps = Group(Obj("PopUpUIs", Obj("GameoverUI")), 0f);
+		GameObject popUps = Group(Obj("PopUpUIs", Obj("GameoverUI")));
 		Txt("PopUpScore", popUps, "0");
 		Txt("PopUpHighScore", popUps, "High Score 0");
 		Txt("TotalGem", popUps, "0");
@@ -360,11 +360,12 @@ public static class Scenes
 		return text;
 	}
 
-	static GameObject Group(GameObject go, float alpha)
+	/// <summary>A hidden group (alpha 0, not interactable) that UIGroupControll fades.</summary>
+	static GameObject Group(GameObject go)
 	{
 		CanvasGroup group = go.AddComponent<CanvasGroup>();
-		group.alpha = alpha;
-		group.interactable = alpha > 0f;
+		group.alpha = 0f;
+		group.interactable = false;
 		go.AddComponent<UIGroupControll>();
 		return go;
 	}

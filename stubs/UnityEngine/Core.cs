@@ -189,11 +189,6 @@ namespace UnityEngine
 			Engine.AddInvoke(this, methodName, time, repeatRate);
 		}
 
-		public void CancelInvoke()
-		{
-			Engine.CancelInvokes(this);
-		}
-
 		internal static MethodInfo FindMethod(Type type, string methodName)
 		{
 			for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)

@@ -317,8 +317,6 @@ namespace UnityEngine
 			invokes.Add((mb, method, Time.time + delay, rate));
 		}
 
-		internal static void CancelInvokes(MonoBehaviour mb) { invokes.RemoveAll(i => i.owner == mb); }
-
 		static void RunInvokes()
 		{
 			while (true)

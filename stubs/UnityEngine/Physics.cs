@@ -27,8 +27,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider;
-        public GameObject gameObject;
-        public Transform transform;
     }
 
     public static class Physics
@@ -178,8 +176,7 @@ namespace UnityEngine
         {
             GameObject go = to.gameObject;
             if (go == null || !go.activeInHierarchy) return;
-            object arg = trigger ? (object)other
-                : new Collision { collider = other, gameObject = other.gameObject, transform = other.transform };
+            object arg = trigger ? (object)other : new Collision { collider = other };
             Engine.Message(go, method, arg);
         }
     }

@@ -26,31 +26,13 @@ namespace UnityEngine.UI
 		public TextAnchor alignment;
 	}
 
-	public class Image : MonoBehaviour
+	public class Image : Behaviour
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public float alpha = 1f;
-		float fadeFrom, fadeTo, fadeTime, fadeDuration;
-		bool fadeUnscaled;
 
-		/// <summary>Moves alpha to the target over the duration.</summary>
-		public void CrossFadeAlpha(float target, float duration, bool ignoreTimeScale)
-		{
-			fadeFrom = alpha;
-			fadeTo = target;
-			fadeTime = 0f;
-			fadeDuration = duration;
-			fadeUnscaled = ignoreTimeScale;
-			if (duration <= 0f) alpha = target;
-		}
-
-		void Update()
-		{
-			if (fadeTime >= fadeDuration) return;
-			fadeTime += fadeUnscaled ? Time.unscaledDeltaTime : Time.deltaTime;
-			alpha = fadeFrom + (fadeTo - fadeFrom) * System.Math.Min(1f, fadeTime / fadeDuration);
-		}
+		/// <summary>A drawing effect: nothing is drawn here, so it changes nothing.</summary>
+		public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { }
 	}
 
 	public class Button : Behaviour
