@@ -36,6 +36,7 @@ public class Admob : MonoBehaviour
 
             // Initialize an InterstitialAd.
             interstitial = new InterstitialAd("YOUR_INTERSTITIAL_AD_UNIT_ID");
+            interstitial.LoadAd(request);
             DoBannerAD();
         }
     }
@@ -53,14 +54,14 @@ public class Admob : MonoBehaviour
             AdRequest.Builder builder = new AdRequest.Builder();            //AdRequest는 광고 요청을 위한 정보를 담는 클래스
             AdRequest request = builder.Build();                            //AdRequest.Builder클래스의 Build()메서드는 Instance변수에 정보를 반환하는 기능을 가진다.
 
-            interstitial.LoadAd(request);// 광고를 로드
-
-            // Show runs only if IsLoaded is already true at this call. Otherwise nothing is shown
-            // and LoadAD keeps its value.
+            // The ad loaded since Start or the last call is shown. If none has loaded yet,
+            // nothing is shown and LoadAD keeps its value.
             if (interstitial.IsLoaded()) {
                 interstitial.Show(); // Show()를 통해 전면광고를 띄운다.
                 EncryptedPlayerPrefs.SetInt("LoadAD", 0);
             }
+
+            interstitial.LoadAd(request);// 다음에 보여줄 광고를 로드
         }
     }
 

@@ -49,7 +49,7 @@ public class GameBackground : MonoBehaviour
         // The tile two steps back is parked and hidden, and it is the slot used next. For example,
         // totalBgLength 4 activates slot 1 and parks slot 2.
         if(totalBgLength > 1) {
-            bgList[(totalBgLength - 2) % 3].transform.position = new Vector3(-100f, 100 * (totalBgLength - 2) % 3, 0f);
+            bgList[(totalBgLength - 2) % 3].transform.position = new Vector3(-100f, 100 * ((totalBgLength - 2) % 3), 0f);
             bgList[(totalBgLength - 2) % 3].SetActive(false);
         }
         totalBgLength++;

@@ -286,7 +286,8 @@ public class GameManager : MonoBehaviour
                 }
             }
 
-            // Back key order: close the pause menu first, then leave from game over, else pause.
+            // Back key order: close the pause menu first, then leave from game over, else pause unless
+            // the continue prompt is up.
             if (Input.GetKeyDown(KeyCode.Escape))
             {
                 if (pauseUIObj.activeInHierarchy)
@@ -297,7 +298,7 @@ public class GameManager : MonoBehaviour
                 {
                     MainButtonClick();
                 }
-                else if (pauseButtonObj.activeInHierarchy)
+                else if (pauseButtonObj.activeInHierarchy && !continueUIObj.activeInHierarchy)
                 {
                     PauseButtonClick();
                 }
@@ -921,7 +922,7 @@ public class GameManager : MonoBehaviour
 
     public void AdsButtonClick()
     {
-        if (!adButtonCooltime.isDisable)
+        if (!adButtonCooltime.isDisable && Advertisement.IsReady("rewardedVideo"))
         {
             Debug.Log("Ads");
 

@@ -8,7 +8,8 @@ public class Logo : MonoBehaviour
 {
 	void Start () 
 	{
-		gameObject.GetComponent<Image> ().CrossFadeAlpha (255, 1, false);
+		gameObject.GetComponent<Image> ().CrossFadeAlpha (0, 0, true);
+		gameObject.GetComponent<Image> ().CrossFadeAlpha (1, 1, false);
 
 		iTween.ScaleFrom (gameObject, iTween.Hash ("scale", new Vector3 (1.0f, 1.2f, 1.0f), "looptype", "loop", "time", 1.0f));
 	}

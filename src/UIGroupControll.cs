@@ -24,6 +24,7 @@ public class UIGroupControll : MonoBehaviour {
     /// alpha 감소
     /// </summary>
     public void FadeOut () {
+        StopAllCoroutines();
         StartCoroutine(DoFadeOut());  
     }
 
@@ -31,6 +32,7 @@ public class UIGroupControll : MonoBehaviour {
     /// alpha 증가
     /// </summary>
     public void FadeIn () {
+        StopAllCoroutines();
         StartCoroutine(DoFadeIn());
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for the Google Mobile Ads plug-in (banner and interstitial): each call logs its arguments; no ad is fetched or shown.
+// Stand-in for the Google Mobile Ads plug-in (banner and interstitial): each call logs its arguments; no ad is fetched or shown, and an interstitial counts as loaded 1 s after LoadAd.
 using System;
 using UnityEngine;
 
@@ -47,7 +47,7 @@ namespace GoogleMobileAds.Api
 	public class InterstitialAd
 	{
 		readonly string adUnitId;
-		bool loaded;   // from LoadAd until shown
+		float loadedAt = float.PositiveInfinity;   // a load takes a second of real time; showing uses the ad up
 
 		public InterstitialAd(string adUnitId)
 		{
@@ -57,16 +57,16 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			loaded = true;
+			loadedAt = Time.realtimeSinceStartup + 1f;
 			Debug.Log("InterstitialAd(" + adUnitId + ").LoadAd()");
 		}
 
-		public bool IsLoaded() { return loaded; }
+		public bool IsLoaded() { return Time.realtimeSinceStartup >= loadedAt; }
 
 		public void Show()
 		{
-			Debug.Log("InterstitialAd(" + adUnitId + ").Show()" + (loaded ? "" : ": not loaded, nothing shown"));
-			loaded = false;
+			Debug.Log("InterstitialAd(" + adUnitId + ").Show()" + (IsLoaded() ? "" : ": not loaded, nothing shown"));
+			loadedAt = float.PositiveInfinity;
 		}
 	}
 

@@ -91,6 +91,13 @@ public class MenuTests
 		Play.Click("SettingButton");
 		Assert.Equal(0f, panel.sizeDelta.y);
 		Assert.True(buttons.alpha <= 0f && !buttons.interactable);
+		// a fade-out called while the fade-in still runs takes over
+		UIGroupControll group = Play.Get<UIGroupControll>("SettingButtons");
+		group.FadeIn();
+		Engine.Frame();
+		group.FadeOut();
+		Play.Wait(0.5f);
+		Assert.True(buttons.alpha <= 0f && !buttons.interactable);
 	}
 
 	[Fact]

@@ -340,6 +340,11 @@ namespace UnityEngine
 			return c;
 		}
 
+		internal static void StopCoroutines(MonoBehaviour mb)
+		{
+			coroutines.RemoveAll(c => c.owner == mb);
+		}
+
 		static bool Advance(Coroutine c)
 		{
 			try { return c.routine.MoveNext(); }
