@@ -405,7 +405,7 @@ public class GameManager : MonoBehaviour
         // reuses them.
         for (int i = 0; i < 30; i++)
         {
-            currentTileObj = (GameObject)Instantiate(tilePrefab,
+            currentTileObj = Instantiate(tilePrefab,
                 new Vector3(i * 2, 100, 0),
                 tilePrefab.transform.rotation);
 
@@ -422,7 +422,7 @@ public class GameManager : MonoBehaviour
         {
             for (int i = 0; i < 10; i++)
             {
-                currentTileObj = (GameObject)Instantiate(seashellPrefab,
+                currentTileObj = Instantiate(seashellPrefab,
                 new Vector3(i * 2, 100, 0),
                 seashellPrefab.transform.rotation);
 
@@ -435,7 +435,7 @@ public class GameManager : MonoBehaviour
 
             for (int i = 0; i < 10; i++)
             {
-                currentTileObj = (GameObject)Instantiate(jellyfishPrefab,
+                currentTileObj = Instantiate(jellyfishPrefab,
                     new Vector3(i * 2, 100, 0),
                     jellyfishPrefab.transform.rotation);
 
@@ -446,7 +446,7 @@ public class GameManager : MonoBehaviour
                 jellyfishObjPool.Add(currentTileObj);
             }
 
-            flagObj = (GameObject)Instantiate(flagPrefab,
+            flagObj = Instantiate(flagPrefab,
                     new Vector3(100, 100, 0),
                     flagPrefab.transform.rotation);
             flagObj.transform.parent = tilesListTransform;
@@ -486,15 +486,13 @@ public class GameManager : MonoBehaviour
 
     void InitPlayer()
     {
-        GameObject playerObjClone = (GameObject)Instantiate(playerPrefab);
-        playerObj = playerObjClone;
+        playerObj = Instantiate(playerPrefab);
         playerInfo = playerObj.GetComponent<Player>();
     }
 
     void InitEnemy()
     {
-        GameObject enemyObjClone = (GameObject)Instantiate(enemyPrefab);
-        enemyObj = enemyObjClone;
+        enemyObj = Instantiate(enemyPrefab);
         enemyInfo = enemyObj.GetComponent<Enemy>();
 
         enemyObj.transform.parent = gameObj.transform;
@@ -509,7 +507,7 @@ public class GameManager : MonoBehaviour
 
         for (int i = 0; i < 30; i++)
         {
-            currentTileBreakObj = (GameObject)Instantiate(tileBreakEffectPrefab,
+            currentTileBreakObj = Instantiate(tileBreakEffectPrefab,
                 new Vector3(i * 2, 100, 0),
                 tileBreakEffectPrefab.transform.rotation);
 
@@ -521,7 +519,7 @@ public class GameManager : MonoBehaviour
 
         for (int i = 0; i < 10; i++)
         {
-            currentTileBreakObj = (GameObject)Instantiate(seashellBreakEffectPrefab,
+            currentTileBreakObj = Instantiate(seashellBreakEffectPrefab,
                 new Vector3(i * 2, 100, 0),
                 seashellBreakEffectPrefab.transform.rotation);
 
@@ -533,7 +531,7 @@ public class GameManager : MonoBehaviour
 
         for (int i = 0; i < 10; i++)
         {
-            currentTileBreakObj = (GameObject)Instantiate(jellyfishBreakEffectPrefab,
+            currentTileBreakObj = Instantiate(jellyfishBreakEffectPrefab,
                 new Vector3(i * 2, 100, 0),
                 jellyfishBreakEffectPrefab.transform.rotation);
 
@@ -834,7 +832,7 @@ public class GameManager : MonoBehaviour
         enemyLevel++;
 
         enemyPrefab = Resources.Load("Prefabs/Enemies/Enemy_" + enemyLevel) as GameObject;
-        GameObject enemyObjClone = (GameObject)Instantiate(enemyPrefab, enemyObj.transform.position, enemyObj.transform.rotation);
+        GameObject enemyObjClone = Instantiate(enemyPrefab, enemyObj.transform.position, enemyObj.transform.rotation);
         Enemy enemyInfoClone = enemyObjClone.GetComponent<Enemy>();
 
         enemyInfoClone.speed = enemyInfo.speed + 0.75f;

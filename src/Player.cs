@@ -137,7 +137,7 @@ public class Player : MonoBehaviour
 			// or GameOver.
 			if (deathBy == null) 
 			{
-				GameObject drownEffet = (GameObject)Instantiate (drownEffectPrefab, gameObject.transform.position, drownEffectPrefab.transform.rotation);
+				Instantiate (drownEffectPrefab, gameObject.transform.position, drownEffectPrefab.transform.rotation);
 				Invoke ("GameOver", 1.0f);
 			}
 			deathBy = "Drown";
@@ -158,7 +158,7 @@ public class Player : MonoBehaviour
 		{
 			if (deathBy == null) 
 			{
-				GameObject bloodEffect = (GameObject)Instantiate (bloodEffectPrefab, gameObject.transform.position, bloodEffectPrefab.transform.rotation);
+				Instantiate (bloodEffectPrefab, gameObject.transform.position, bloodEffectPrefab.transform.rotation);
 				Invoke ("GameOver", 1.0f);
 			}
 			deathBy = "Shark";

@@ -24,7 +24,7 @@ public class Tile : MonoBehaviour {
 
     void Awake () {
         gameManagerObj = GameObject.FindGameObjectWithTag ("GameController").GetComponent <GameManager> ();
-        instance =(GameObject) Instantiate (itemPrefab, gameObject.transform.position + new Vector3 (0,0.6f,0), itemPrefab.transform.rotation);
+        instance = Instantiate (itemPrefab, gameObject.transform.position + new Vector3 (0,0.6f,0), itemPrefab.transform.rotation);
         instance.transform.parent = gameObject.transform;
         instance.SetActive (false);
     }
