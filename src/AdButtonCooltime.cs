@@ -56,7 +56,7 @@ public class AdButtonCooltime : MonoBehaviour {
         else if (currentTime - lastTime >= maxCooltime)
         {
             isDisable = false;
-            AdButtonImage.color = new Color(255f / 255f, 255f / 255f, 255f / 255f);     // 버튼 색깔을 원래대로
+            AdButtonImage.color = Color.white;     // 버튼 색깔을 원래대로
             cooltimeText.text = "Gem +50";                                       // "Gem +50" 이라고 표시
             // This runs every frame for as long as the button is ready.
             gameManager.AdCautionOn();                                                      // 광고보고 드린다! 텍스트 띄워줌                                              

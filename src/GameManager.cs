@@ -228,7 +228,7 @@ public class GameManager : MonoBehaviour
 
 
             pauseButtonObj = GameObject.Find("PauseButton");
-            pauseUIObj = GameObject.Find("PauseUI"); ;
+            pauseUIObj = GameObject.Find("PauseUI");
             retryButtonObj = GameObject.Find("RetryButton");
             popUpUIsObj = GameObject.Find("PopUpUIs");
             gameUIObj = GameObject.Find("GameUI");
@@ -710,7 +710,7 @@ public class GameManager : MonoBehaviour
             // than 10 seashells (30 plain tiles) live at once, or a visible one jumps ahead.
             currentTileObj = seashellObjPool[totalSeashellLength % 10];
             currentTileObj.SetActive(true);
-            currentTileObj.transform.position = (currentTilesList[currentIndex].transform.position) + offset;
+            currentTileObj.transform.position = currentTilesList[currentIndex].transform.position + offset;
 
             totalSeashellLength++;
             // Later gaps shrink with enemy level. At level 0 the gap is 5 to 24 tiles, at level 1
@@ -724,7 +724,7 @@ public class GameManager : MonoBehaviour
         {
             currentTileObj = tileObjPool[totalTileLength % 30];
             currentTileObj.SetActive(true);
-            currentTileObj.transform.position = (currentTilesList[currentIndex].transform.position) + offset;
+            currentTileObj.transform.position = currentTilesList[currentIndex].transform.position + offset;
 
             totalTileLength++;
 
@@ -735,7 +735,7 @@ public class GameManager : MonoBehaviour
         {
             currentTileObj = jellyfishObjPool[totalJellyfishLength % 10];
             currentTileObj.SetActive(true);
-            currentTileObj.transform.position = (currentTilesList[currentIndex].transform.position) + offset;
+            currentTileObj.transform.position = currentTilesList[currentIndex].transform.position + offset;
 
             totalJellyfishLength++;
             jellyfishGenCount = Random.Range(10 - enemyLevel, 30 - enemyLevel * 5);
@@ -745,7 +745,7 @@ public class GameManager : MonoBehaviour
         {
             currentTileObj = tileObjPool[totalTileLength % 30];
             currentTileObj.SetActive(true);
-            currentTileObj.transform.position = (currentTilesList[currentIndex].transform.position) + offset;
+            currentTileObj.transform.position = currentTilesList[currentIndex].transform.position + offset;
 
             totalTileLength++;
 
@@ -788,7 +788,7 @@ public class GameManager : MonoBehaviour
 
         currentTileObj = tileObjPool[totalTileLength % 30];
         currentTileObj.SetActive(true);
-        currentTileObj.transform.position = (currentTilesList[currentIndex].transform.position) + offset;
+        currentTileObj.transform.position = currentTilesList[currentIndex].transform.position + offset;
 
         totalTileLength++;
 
@@ -1180,7 +1180,7 @@ public class GameManager : MonoBehaviour
 
         var EventName = "gameOver";
         Dictionary<string, object> EventValue = new Dictionary<string, object>();
-        EventValue.Add("ID", UnityEngine.SystemInfo.deviceUniqueIdentifier);
+        EventValue.Add("ID", SystemInfo.deviceUniqueIdentifier);
         EventValue.Add("Score", this.currentScore);
         EventValue.Add("Highscore", highScore);
         EventValue.Add("Totalscore", totalScoreSum);
@@ -1195,9 +1195,9 @@ public class GameManager : MonoBehaviour
         {
             // An unlock fires only when the stored flag is exactly "NO". It is then set to "YES"
             // so it never fires again.
-            if (EncryptedPlayerPrefs.GetString("isActivated" + (101)) == "NO")
+            if (EncryptedPlayerPrefs.GetString("isActivated" + 101) == "NO")
             {
-                EncryptedPlayerPrefs.SetString("isActivated" + (101), "YES");
+                EncryptedPlayerPrefs.SetString("isActivated" + 101, "YES");
                 EncryptedPlayerPrefs.SetInt("isNewCharacter", 1);
 
 
@@ -1210,9 +1210,9 @@ public class GameManager : MonoBehaviour
 
         if (highScore > 100)
         {
-            if (EncryptedPlayerPrefs.GetString("isActivated" + (102)) == "NO")
+            if (EncryptedPlayerPrefs.GetString("isActivated" + 102) == "NO")
             {
-                EncryptedPlayerPrefs.SetString("isActivated" + (102), "YES");
+                EncryptedPlayerPrefs.SetString("isActivated" + 102, "YES");
                 EncryptedPlayerPrefs.SetInt("isNewCharacter", 1);
 
 
@@ -1225,9 +1225,9 @@ public class GameManager : MonoBehaviour
 
         if (highScore > 200)
         {
-            if (EncryptedPlayerPrefs.GetString("isActivated" + (103)) == "NO")
+            if (EncryptedPlayerPrefs.GetString("isActivated" + 103) == "NO")
             {
-                EncryptedPlayerPrefs.SetString("isActivated" + (103), "YES");
+                EncryptedPlayerPrefs.SetString("isActivated" + 103, "YES");
                 EncryptedPlayerPrefs.SetInt("isNewCharacter", 1);
 
 
@@ -1240,9 +1240,9 @@ public class GameManager : MonoBehaviour
 
         if (highScore > 300)
         {
-            if (EncryptedPlayerPrefs.GetString("isActivated" + (104)) == "NO")
+            if (EncryptedPlayerPrefs.GetString("isActivated" + 104) == "NO")
             {
-                EncryptedPlayerPrefs.SetString("isActivated" + (104), "YES");
+                EncryptedPlayerPrefs.SetString("isActivated" + 104, "YES");
                 EncryptedPlayerPrefs.SetInt("isNewCharacter", 1);
 
 
@@ -1255,9 +1255,9 @@ public class GameManager : MonoBehaviour
 
         if (highScore > 400)
         {
-            if (EncryptedPlayerPrefs.GetString("isActivated" + (105)) == "NO")
+            if (EncryptedPlayerPrefs.GetString("isActivated" + 105) == "NO")
             {
-                EncryptedPlayerPrefs.SetString("isActivated" + (105), "YES");
+                EncryptedPlayerPrefs.SetString("isActivated" + 105, "YES");
                 EncryptedPlayerPrefs.SetInt("isNewCharacter", 1);
 
 
@@ -1278,9 +1278,9 @@ public class GameManager : MonoBehaviour
 
         if (totalScoreSum > 2000)
         {
-            if (EncryptedPlayerPrefs.GetString("isActivated" + (201)) == "NO")
+            if (EncryptedPlayerPrefs.GetString("isActivated" + 201) == "NO")
             {
-                EncryptedPlayerPrefs.SetString("isActivated" + (201), "YES");
+                EncryptedPlayerPrefs.SetString("isActivated" + 201, "YES");
                 EncryptedPlayerPrefs.SetInt("isNewTile", 1);
 
 
@@ -1293,9 +1293,9 @@ public class GameManager : MonoBehaviour
 
         if (totalScoreSum > 6000)
         {
-            if (EncryptedPlayerPrefs.GetString("isActivated" + (202)) == "NO")
+            if (EncryptedPlayerPrefs.GetString("isActivated" + 202) == "NO")
             {
-                EncryptedPlayerPrefs.SetString("isActivated" + (202), "YES");
+                EncryptedPlayerPrefs.SetString("isActivated" + 202, "YES");
                 EncryptedPlayerPrefs.SetInt("isNewTile", 1);
 
 
@@ -1308,9 +1308,9 @@ public class GameManager : MonoBehaviour
 
         if (totalScoreSum > 20000)
         {
-            if (EncryptedPlayerPrefs.GetString("isActivated" + (203)) == "NO")
+            if (EncryptedPlayerPrefs.GetString("isActivated" + 203) == "NO")
             {
-                EncryptedPlayerPrefs.SetString("isActivated" + (203), "YES");
+                EncryptedPlayerPrefs.SetString("isActivated" + 203, "YES");
                 EncryptedPlayerPrefs.SetInt("isNewTile", 1);
 
 
@@ -1323,9 +1323,9 @@ public class GameManager : MonoBehaviour
 
         if (totalScoreSum > 50000)
         {
-            if (EncryptedPlayerPrefs.GetString("isActivated" + (204)) == "NO")
+            if (EncryptedPlayerPrefs.GetString("isActivated" + 204) == "NO")
             {
-                EncryptedPlayerPrefs.SetString("isActivated" + (204), "YES");
+                EncryptedPlayerPrefs.SetString("isActivated" + 204, "YES");
                 EncryptedPlayerPrefs.SetInt("isNewTile", 1);
 
 
@@ -1338,9 +1338,9 @@ public class GameManager : MonoBehaviour
 
         if (totalScoreSum > 99999)
         {
-            if (EncryptedPlayerPrefs.GetString("isActivated" + (205)) == "NO")
+            if (EncryptedPlayerPrefs.GetString("isActivated" + 205) == "NO")
             {
-                EncryptedPlayerPrefs.SetString("isActivated" + (205), "YES");
+                EncryptedPlayerPrefs.SetString("isActivated" + 205, "YES");
                 EncryptedPlayerPrefs.SetInt("isNewTile", 1);
 
 

@@ -131,11 +131,11 @@ public class MainUIController : MonoBehaviour
 
 		// The icon is flipped from its current sprite rather than from the manager's state, so
 		// both must start in sync from the saved flag.
-		if ((BGMButtonImg.sprite) == BGMYes) 
+		if (BGMButtonImg.sprite == BGMYes) 
 		{
 			BGMButtonImg.sprite = BGMNo;
 		}
-		else if ((BGMButtonImg.sprite) == BGMNo) 
+		else if (BGMButtonImg.sprite == BGMNo) 
 		{
 			BGMButtonImg.sprite = BGMYes;
 		}
@@ -147,11 +147,11 @@ public class MainUIController : MonoBehaviour
 		GlobalSFXManager globalSFXManager = GameObject.Find ("GlobalSFXManager").GetComponent<GlobalSFXManager> ();
 		globalSFXManager.SFXChangeMute ();
 
-		if ((SFXButtonImg.sprite) == SFXYes) 
+		if (SFXButtonImg.sprite == SFXYes) 
 		{
 			SFXButtonImg.sprite = SFXNo;
 		}
-		else if ((SFXButtonImg.sprite) == SFXNo) 
+		else if (SFXButtonImg.sprite == SFXNo) 
 		{
 			SFXButtonImg.sprite = SFXYes;
 		}

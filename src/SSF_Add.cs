@@ -9,7 +9,7 @@ public class SSF_Add : MonoBehaviour
 		GameObject	sceneFader = GameObject.FindGameObjectWithTag("SceneFader");
 		if( sceneFader == null )
 		{
-			Instantiate(SSFPrefab,new Vector3(0,0,0),Quaternion.identity);
+			Instantiate(SSFPrefab,Vector3.zero,Quaternion.identity);
 		}
 	}
 }
