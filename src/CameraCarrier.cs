@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CameraCarrier : MonoBehaviour {
 
-    GameManager GameManagerObj;
+    GameManager gameManager;
     Transform playerTransform;
     Vector3 tempPos;
     float tempConstant;
@@ -11,12 +11,12 @@ public class CameraCarrier : MonoBehaviour {
 
 	void Start () {
         playerTransform = GameObject.FindGameObjectWithTag("Player").transform;
-        GameManagerObj = GameObject.Find("GameManager").GetComponent<GameManager>();
+        gameManager = GameObject.Find("GameManager").GetComponent<GameManager>();
         cameraTransform = gameObject.transform;
     }
 	
 	void Update () {
-        if (GameManagerObj.isGame)
+        if (gameManager.isGame)
         {
             // Eases toward the player offset by (+0.8, 0, -0.8) with y fixed at 0. Unscaled time
             // keeps it following when timeScale changes. At 60 fps it covers 2.4/60 = 4% of the

@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class Enemy : MonoBehaviour
 {
-    GameManager gameManagerObj;
+    GameManager gameManager;
     GlobalSFXManager globalSFXManager;
     Camera mainCamera;
     Transform enemyTransform;
@@ -21,13 +21,13 @@ public class Enemy : MonoBehaviour
 
     void Awake()
     {
-        gameManagerObj = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManager>();
+        gameManager = GameObject.FindGameObjectWithTag("GameController").GetComponent<GameManager>();
         globalSFXManager = GameObject.Find("GlobalSFXManager").GetComponent<GlobalSFXManager>();
         mainCamera = Camera.main;
         sleepEffect = GameObject.Find("Sleep");
 
         // During a game the enemy starts asleep at speed 2. Otherwise it is awake at 1.3.
-        if (gameManagerObj.isGame)
+        if (gameManager.isGame)
         {
             speed = 2.0f;
             isSleep = true;
@@ -67,16 +67,16 @@ public class Enemy : MonoBehaviour
         {            
             // currentTilesList must hold at least one tile while awake. The target keeps the
             // enemy's own y.
-            Vector3 target = new Vector3(gameManagerObj.currentTilesList[0].transform.position.x, enemyTransform.position.y, gameManagerObj.currentTilesList[0].transform.position.z);
+            Vector3 target = new Vector3(gameManager.currentTilesList[0].transform.position.x, enemyTransform.position.y, gameManager.currentTilesList[0].transform.position.z);
             enemyTransform.position = Vector3.MoveTowards(enemyTransform.position, target, distance);
             enemyTransform.LookAt(target);
 
             timeSum += Time.deltaTime;
             // Every 5 seconds in a game, phase rises until it reaches enemyLevel + 1. For example,
             // enemyLevel 2 caps phase at 3.
-            if(timeSum > 5f && gameManagerObj.isGame)
+            if(timeSum > 5f && gameManager.isGame)
             {
-                if (phase < gameManagerObj.enemyLevel+1)
+                if (phase < gameManager.enemyLevel+1)
                     phase++;
                 timeSum = 0f;
             }
@@ -90,15 +90,15 @@ public class Enemy : MonoBehaviour
         }
         else if (col.collider.CompareTag("Tile"))
         {
-            gameManagerObj.enemyEatNum++;
-            if (gameManagerObj.isGame)
+            gameManager.enemyEatNum++;
+            if (gameManager.isGame)
             {
                 globalSFXManager.PlayBreakingBox();
             }
             // Once 50 tiles are passed, every tile hit levels up until enemyLevel reaches 3.
-            if(gameManagerObj.enemyEatNum > 50 && gameManagerObj.enemyLevel < 3 && gameManagerObj.isGame)
+            if(gameManager.enemyEatNum > 50 && gameManager.enemyLevel < 3 && gameManager.isGame)
             {
-                gameManagerObj.EnemyLevelUp();
+                gameManager.EnemyLevelUp();
             }
         }
     }

@@ -662,18 +662,18 @@ public class GameManager : MonoBehaviour
 
         while (tileDirectionList.Count < 3)
         {
-            float threshold;
+            float direction;
 
             // screenThreshold is the running sum of directions. At +2 or -2 the next step is
             // forced back the other way, which keeps the path on screen. Example: four +0.5 steps
             // reach 2, so the next step is -0.5.
             if (screenThreshold >= 2f)
             {
-                threshold = -0.5f;
+                direction = -0.5f;
             }
             else if (screenThreshold <= -2f)
             {
-                threshold = 0.5f;
+                direction = 0.5f;
             }
 
             else
@@ -683,17 +683,17 @@ public class GameManager : MonoBehaviour
                 float percent = Random.Range(0f, 1f);
                 if (percent < 0.7f)
                 {
-                    threshold = tileDirectionList[tileDirectionList.Count - 1];
+                    direction = tileDirectionList[tileDirectionList.Count - 1];
                 }
 
                 else
                 {
-                    threshold = -tileDirectionList[tileDirectionList.Count - 1];
+                    direction = -tileDirectionList[tileDirectionList.Count - 1];
                 }
             }
 
-            screenThreshold = screenThreshold + threshold;
-            tileDirectionList.Add(threshold);
+            screenThreshold = screenThreshold + direction;
+            tileDirectionList.Add(direction);
         }
 
         int currentIndex = currentTilesList.Count - 1;
@@ -776,10 +776,10 @@ public class GameManager : MonoBehaviour
 
         while (tileDirectionList.Count < 3)
         {
-            float threshold = -tileDirectionList[tileDirectionList.Count - 1];
+            float direction = -tileDirectionList[tileDirectionList.Count - 1];
 
-            tileDirectionList.Add(threshold);
-            tileDirectionList.Add(threshold);
+            tileDirectionList.Add(direction);
+            tileDirectionList.Add(direction);
         }
 
         int currentIndex = currentTilesList.Count - 1;

@@ -88,7 +88,7 @@ public class Player : MonoBehaviour
 		}
 	}
 
-	public void MovePlayer(Vector3 tempPos, Vector3 nextPos)
+	public void MovePlayer(Vector3 originPos, Vector3 nextPos)
 	{
 		// Input during a jump is ignored; isMoving is cleared only by a landing collision.
 		if (isMoving == false) 
@@ -110,8 +110,8 @@ public class Player : MonoBehaviour
 					// (seashell) or 0.4 (normal) to the offset between tiles; e.g. a hop of
 					// (2,0,0) peaks at (1,1,0) above the start.
 					path.nodes [0] = playerCarrierTransform.position;
-					path.nodes [1] = path.nodes [0] + new Vector3 ((nextPos.x - tempPos.x) * 0.5f, 1.0f, (nextPos.z - tempPos.z) * 0.5f);
-					path.nodes [2] = path.nodes [0] + new Vector3 ((nextPos.x - tempPos.x), 0, (nextPos.z - tempPos.z));
+					path.nodes [1] = path.nodes [0] + new Vector3 ((nextPos.x - originPos.x) * 0.5f, 1.0f, (nextPos.z - originPos.z) * 0.5f);
+					path.nodes [2] = path.nodes [0] + new Vector3 ((nextPos.x - originPos.x), 0, (nextPos.z - originPos.z));
 					playerCarrierTransform.LookAt (path.nodes [2]);
 					iTween.MoveTo (playerCarrierObj, iTween.Hash ("path", iTweenPath.GetPath ("Path_Player"), "easeType", iTween.EaseType.easeOutCubic, "time", 0.08f));
 					System.GC.Collect ();
@@ -120,8 +120,8 @@ public class Player : MonoBehaviour
 				{
 					isMoving = true;
 					path.nodes [0] = playerCarrierTransform.position;
-					path.nodes [1] = path.nodes [0] + new Vector3 ((nextPos.x - tempPos.x) * 0.5f, 0.4f, (nextPos.z - tempPos.z) * 0.5f);
-					path.nodes [2] = path.nodes [0] + new Vector3 ((nextPos.x - tempPos.x), 0, (nextPos.z - tempPos.z));
+					path.nodes [1] = path.nodes [0] + new Vector3 ((nextPos.x - originPos.x) * 0.5f, 0.4f, (nextPos.z - originPos.z) * 0.5f);
+					path.nodes [2] = path.nodes [0] + new Vector3 ((nextPos.x - originPos.x), 0, (nextPos.z - originPos.z));
 					playerCarrierTransform.LookAt (path.nodes [2]);
 					iTween.MoveTo (playerCarrierObj, iTween.Hash ("path", iTweenPath.GetPath ("Path_Player"), "easeType", iTween.EaseType.easeOutCubic, "time", 0.062f));
 				}

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Tile : MonoBehaviour {
 
-    GameManager gameManagerObj;
+    GameManager gameManager;
 
     /// <summary>
     /// 타일 위에 생성되는 아이템.
@@ -23,7 +23,7 @@ public class Tile : MonoBehaviour {
     public string typeOfTile;
 
     void Awake () {
-        gameManagerObj = GameObject.FindGameObjectWithTag ("GameController").GetComponent <GameManager> ();
+        gameManager = GameObject.FindGameObjectWithTag ("GameController").GetComponent <GameManager> ();
         instance = Instantiate (itemPrefab, gameObject.transform.position + new Vector3 (0,0.6f,0), itemPrefab.transform.rotation);
         instance.transform.parent = gameObject.transform;
         instance.SetActive (false);
@@ -33,7 +33,7 @@ public class Tile : MonoBehaviour {
     /// 활성화될 때 랜덤하게 아이템 표시.
     /// </summary>
     public void OnEnable () {
-        if (index != 0 && gameManagerObj.isGame && !gameManagerObj.isNextSeashell) {
+        if (index != 0 && gameManager.isGame && !gameManager.isNextSeashell) {
             float random = Random.Range (0f,1f);
             if (random < 0.2f) {
                 instance.SetActive (true);
@@ -42,7 +42,7 @@ public class Tile : MonoBehaviour {
                 instance.SetActive (false);
         }
         else 
-            gameManagerObj.isNextSeashell = false;
+            gameManager.isNextSeashell = false;
     }
 
     void OnCollisionEnter (Collision col) {
@@ -53,10 +53,10 @@ public class Tile : MonoBehaviour {
             if (typeOfTile == "Tile") {
 
                 // 타일 파괴되면 현재 타일 리스트에서 제거.
-                gameManagerObj.currentTilesList.Remove (gameObject);
+                gameManager.currentTilesList.Remove (gameObject);
 
                 // 이펙트 이동
-                instanceEffect = gameManagerObj.tileBreakEffectPool [index];
+                instanceEffect = gameManager.tileBreakEffectPool [index];
                 instanceEffect.SetActive (true);
                 instanceEffect.transform.position = gameObject.transform.position;
 
@@ -66,9 +66,9 @@ public class Tile : MonoBehaviour {
             }
 
             else if (typeOfTile == "Seashell") {
-                gameManagerObj.currentTilesList.Remove (gameObject);
+                gameManager.currentTilesList.Remove (gameObject);
  
-                instanceEffect = gameManagerObj.seashellBreakEffectPool [index];
+                instanceEffect = gameManager.seashellBreakEffectPool [index];
                 instanceEffect.SetActive (true);
                 instanceEffect.transform.position = gameObject.transform.position;
 
@@ -77,9 +77,9 @@ public class Tile : MonoBehaviour {
             }
 
             else if (typeOfTile == "Jellyfish") {
-                gameManagerObj.currentTilesList.Remove (gameObject);
+                gameManager.currentTilesList.Remove (gameObject);
  
-                instanceEffect = gameManagerObj.jellyfishBreakEffectPool [index];
+                instanceEffect = gameManager.jellyfishBreakEffectPool [index];
                 instanceEffect.SetActive (true);
                 instanceEffect.transform.position = gameObject.transform.position;
 
